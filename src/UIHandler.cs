@@ -206,6 +206,7 @@ public class UIHandler : MonoBehaviour
         if (fakeLoadingSlider.value >= 1 && LoadingHandler == false)     //if slider is fully loaded then comes to its original position then we have to switch the screen if the call is not for the play button
         {
             DogSelection.SetActive(true);                                //making Dog selection screen active
+            fakeloading.SetActive(false);
             callLoading = false;
             fakeLoadingSlider.value = 0;
         }
