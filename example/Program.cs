@@ -35,9 +35,9 @@ public static class Program
     public static void Do(string line)
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        if (words.Length == 2 && words[0] == "wait")
+        if (words.Length == 2 && words[0] == "wait" && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
         {
-            for (float t = 0; t < float.Parse(words[1], CultureInfo.InvariantCulture) && !PlayerLoop.Ended; t += PlayerLoop.FrameTime)
+            for (float t = 0; t < seconds && !PlayerLoop.Ended; t += PlayerLoop.FrameTime)
                 PlayerLoop.Frame();
             return;
         }
