@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -192,7 +193,7 @@ namespace UnityEngine
         {
             List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
             foreach (GameObject o in objects)
-                if (o.activeInHierarchy) behaviours.AddRange(o.components.FindAll(c => c is MonoBehaviour).ConvertAll(c => (MonoBehaviour)c));
+                if (o.activeInHierarchy) behaviours.AddRange(o.components.OfType<MonoBehaviour>());
             return behaviours;
         }
 
