@@ -74,19 +74,20 @@ public static class Program
     static void Print()
     {
         Console.WriteLine("----");
-        foreach (GameObject o in PlayerLoop.Objects)
-            if (o.parent == null) Print(o, "");
+        Print(null, "");
         Console.WriteLine($"volume {AudioListener.volume}");
     }
 
-    static void Print(GameObject o, string indent)
+    static void Print(GameObject parent, string indent)
     {
-        RectTransform rect = o.GetComponent<RectTransform>();
-        if (!o.activeSelf || o.GetComponent<MonoBehaviour>() != null || rect != null && rect.localScale.x == 0 && rect.localScale.y == 0) return;
-        Text label = o.GetComponent<Text>();
-        Slider slider = o.GetComponent<Slider>();
-        Console.WriteLine(indent + o.name + (label != null ? ": " + label.text : "") + (slider != null ? $" [{slider.value:0.00}]" : ""));
-        foreach (GameObject child in PlayerLoop.Objects)
-            if (child.parent == o) Print(child, indent + "  ");
+        foreach (GameObject o in PlayerLoop.Objects)
+        {
+            RectTransform rect = o.GetComponent<RectTransform>();
+            if (o.parent != parent || !o.activeSelf || o.GetComponent<MonoBehaviour>() != null || rect != null && rect.localScale.x == 0 && rect.localScale.y == 0) continue;
+            Text label = o.GetComponent<Text>();
+            Slider slider = o.GetComponent<Slider>();
+            Console.WriteLine(indent + o.name + (label != null ? ": " + label.text : "") + (slider != null ? $" [{slider.value:0.00}]" : ""));
+            Print(o, indent + "  ");
+        }
     }
 }

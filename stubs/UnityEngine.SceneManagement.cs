@@ -9,7 +9,7 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(string sceneName)
         {
             Console.WriteLine("Loading scene " + sceneName);
-            PlayerLoop.Unload();
+            PlayerLoop.Ended = true;
         }
     }
 }

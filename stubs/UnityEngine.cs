@@ -126,7 +126,8 @@ namespace UnityEngine
 
     /// <summary>
     /// The engine's part: loads a scene, then runs it frame by frame at a fixed frame time, so that
-    /// runs repeat exactly. A run ends after the frame in which the game quits or another scene loads.
+    /// runs repeat exactly. A run ends, and its objects go, after the frame in which the game quits or
+    /// another scene loads.
     /// </summary>
     public static class PlayerLoop
     {
@@ -136,7 +137,6 @@ namespace UnityEngine
         internal static KeyCode pressed;
         static int frame;
         static float time;
-        static bool unload;
 
         public static bool Ended { get; internal set; }
         public static IEnumerable<GameObject> Objects => objects;
@@ -148,7 +148,7 @@ namespace UnityEngine
         {
             objects.Clear();
             routines.Clear();
-            Ended = unload = false;
+            Ended = false;
             Advertisements.Advertisement.isInitialized = false;
             build();
             foreach (MonoBehaviour behaviour in Behaviours())
@@ -171,13 +171,7 @@ namespace UnityEngine
             foreach (Routine routine in routines.ToArray())
                 if (frame >= routine.frame && time >= routine.time) Resume(routine);
             pressed = KeyCode.None;
-            if (unload) objects.Clear();
-        }
-
-        internal static void Unload()
-        {
-            unload = true;
-            Ended = true;
+            if (Ended) objects.Clear();
         }
 
         internal static void Resume(Routine routine)
