@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 
 /// <summary>
-/// Plays rewarded videos that unlock the dog or track named in UIHandler.dog_name or
+/// Plays rewarded videos that, once watched to the end, unlock the dog or track named in UIHandler.dog_name or
 /// UIHandler.track_name. When no video is ready it shows a "video unavailable" panel instead.
 /// </summary>
 public class UnityAds : MonoBehaviour
@@ -12,6 +12,7 @@ public class UnityAds : MonoBehaviour
     public  GameObject admob;
     public static string str;
     private bool flag;
+    private string reward;
     public GameObject video_unavailable;
 
     /// <summary>
@@ -45,11 +46,11 @@ public class UnityAds : MonoBehaviour
         ShowOptions options = new ShowOptions();
         options.resultCallback = AdCallbackhanler;
         // When no video is ready, nothing is saved and only the unavailable panel shows.
-        if (Advertisement.IsReady())
+        if (Advertisement.IsReady("rewardedVideo"))
         {
+            reward = UIHandler.dog_name;
             Advertisement.Show("rewardedVideo", options);
             PlayerPrefs.SetInt("WatchVideoClicked", 1);
-            PlayerPrefs.SetInt(UIHandler.dog_name,1);
         }
         else
         {
@@ -60,11 +61,11 @@ public class UnityAds : MonoBehaviour
     {
         ShowOptions options = new ShowOptions();
         options.resultCallback = AdCallbackhanler;
-        if (Advertisement.IsReady())
+        if (Advertisement.IsReady("rewardedVideo"))
         {
+            reward = UIHandler.track_name;
             Advertisement.Show("rewardedVideo", options);
             PlayerPrefs.SetInt("WatchVideoClicked", 1);
-            PlayerPrefs.SetInt(UIHandler.track_name, 1);
         }
         else
         {
@@ -82,6 +83,7 @@ public class UnityAds : MonoBehaviour
         if (result == ShowResult.Finished)
         {
             Debug.Log("Ad Finished. Rewarding player...");
+            PlayerPrefs.SetInt(reward, 1);
             if(GameObject.Find("Desert Track"))
             {
             }

@@ -1,5 +1,6 @@
 // Stand-in for Unity Ads, an ad service that is not rebuilt here: a video is ready once the service
-// is initialised, and showing one prints it and reports it finished.
+// is initialised, and showing one prints it and reports it finished. Only a test may hold back one
+// placement or have the viewer skip.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -21,15 +22,23 @@ namespace UnityEngine.Advertisements
             isInitialized = true;
         }
 
-        public static bool IsReady() => isInitialized;
+        public static string notLoaded;
+        public static ShowResult viewerResult = ShowResult.Finished;
+
+        public static bool IsReady(string placementId = null) => isInitialized && (placementId == null || placementId != notLoaded);
 
         public static void Show() => Show(null);
         public static void Show(string placementId) => Show(placementId, null);
 
         public static void Show(string placementId, ShowOptions options)
         {
+            if (!IsReady(placementId))
+            {
+                options?.resultCallback?.Invoke(ShowResult.Failed);
+                return;
+            }
             Console.WriteLine("Unity Ads: video plays" + (placementId == null ? "" : $" ({placementId})"));
-            options?.resultCallback?.Invoke(ShowResult.Finished);
+            options?.resultCallback?.Invoke(viewerResult);
         }
     }
 }

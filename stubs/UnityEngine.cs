@@ -150,6 +150,8 @@ namespace UnityEngine
             routines.Clear();
             Ended = false;
             Advertisements.Advertisement.isInitialized = false;
+            Advertisements.Advertisement.notLoaded = null;
+            Advertisements.Advertisement.viewerResult = Advertisements.ShowResult.Finished;
             build();
             foreach (MonoBehaviour behaviour in Behaviours())
                 Call(behaviour, "Awake");

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
@@ -249,6 +250,18 @@ public class JobTests
         Assert.Equal(0, PlayerPrefs.GetInt("WatchVideoClicked"));
         fresh.close_video_unavailable();
         Assert.False(Shown(fresh.video_unavailable));
+    }
+
+    [Fact]
+    public void ASkippedVideoOrAnUnloadedRewardedPlacementUnlocksNothing()
+    {
+        Advertisement.viewerResult = ShowResult.Skipped;
+        Run("PlayButton", "RightButtonClicked", "ShowAd_track", "DogRightButtonClicked", "ShowAd_dog");
+        Assert.Equal(2, Count("Unity Ads: video plays (rewardedVideo)"));
+        Advertisement.notLoaded = "rewardedVideo";
+        Run("ShowAd_dog");
+        Assert.True(Shown(ads.video_unavailable));
+        Assert.Equal(0, PlayerPrefs.GetInt(ui.tracks[1].name) + PlayerPrefs.GetInt(ui.Dogs[1].name));
     }
 
     [Fact]
