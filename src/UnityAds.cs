@@ -44,7 +44,7 @@ public class UnityAds : MonoBehaviour
     public void ShowAd_dog()
     {
         ShowOptions options = new ShowOptions();
-        options.resultCallback = AdCallbackhanler;
+        options.resultCallback = AdCallbackHandler;
         // When no video is ready, nothing is saved and only the unavailable panel shows.
         if (Advertisement.IsReady("rewardedVideo"))
         {
@@ -60,7 +60,7 @@ public class UnityAds : MonoBehaviour
     public void ShowAd_track()
     {
         ShowOptions options = new ShowOptions();
-        options.resultCallback = AdCallbackhanler;
+        options.resultCallback = AdCallbackHandler;
         if (Advertisement.IsReady("rewardedVideo"))
         {
             reward = UIHandler.track_name;
@@ -78,7 +78,7 @@ public class UnityAds : MonoBehaviour
         video_unavailable.SetActive(false);
     }
    
-    void AdCallbackhanler(ShowResult result)
+    void AdCallbackHandler(ShowResult result)
     {
         if (result == ShowResult.Finished)
         {
