@@ -69,7 +69,7 @@ public class UIHandler : MonoBehaviour
     public GameObject main_menu_sound;
     private bool stop_main_menu_sound;
 
-    private bool flag;
+    private bool show_unity_video;
     public GameObject admob;
 
     public static int counter;
@@ -219,15 +219,15 @@ public class UIHandler : MonoBehaviour
             fakeLoadingSlider.value = 0;
         }
 
-        // flag lets the Unity video show once each time it is set. It starts false, and only
+        // show_unity_video lets the Unity video show once each time it is set. It starts false, and only
         // HomeButton and Dog_back_button set it, so until then the AdMob interstitial branch is
         // taken. The bar is reset above on its last frame, so no ad call happens on that frame.
         if(fakeLoadingSlider.value > 0.5)
         {
-            if(Advertisement.IsReady()==true && flag==true)
+            if(Advertisement.IsReady()==true && show_unity_video==true)
             {
                 Debug.Log("in Ads : ");
-                flag = false;
+                show_unity_video = false;
                 Advertisement.Show("video");
                 Debug.Log("ad is running");
             }
@@ -422,14 +422,14 @@ public class UIHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// Sets flag again so the Unity video can show during the next fake loading.
+    /// Sets show_unity_video again so the Unity video can show during the next fake loading.
     /// </summary>
     public void HomeButton()                //from any screen when home button is clicked then we have to return to the main menu screen
     {
         mainMenuObject.SetActive(true);
         DogSelection.SetActive(false);
         trackSelection.SetActive(false);
-        flag = true;
+        show_unity_video = true;
     }
     
     /// <summary>
@@ -441,7 +441,7 @@ public class UIHandler : MonoBehaviour
         trackSelection.SetActive(false);
         DogSelection.SetActive(false);
         fakeloading.SetActive(false);
-        flag = true;
+        show_unity_video = true;
         callLoading = false;
         LoadingHandler = false;
     }
