@@ -32,11 +32,6 @@ namespace UnityEngine.Advertisements
 
         public static void Show(string placementId, ShowOptions options)
         {
-            if (!IsReady(placementId))
-            {
-                options?.resultCallback?.Invoke(ShowResult.Failed);
-                return;
-            }
             Console.WriteLine("Unity Ads: video plays" + (placementId == null ? "" : $" ({placementId})"));
             options?.resultCallback?.Invoke(viewerResult);
         }
